@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+
+public class LeftOrbCollect : MonoBehaviour
+{
+    public GameObject circleCanvas;
+    public Image part2;
+    public GameObject leftBoundary;
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.CompareTag("Player"))
+        {
+            circleCanvas.SetActive(true);
+            part2.color = Color.white;
+            leftBoundary.SetActive(false);
+            StartCoroutine(FlyUp());
+        }
+    }
+
+    IEnumerator FlyUp()
+    {
+        float time = 0;
+        Vector3 startPos = transform.position;
+        Vector3 endPos = transform.position + Vector3.up * 5f;
+
+        while (time < 0.5f)
+        {
+            time += Time.deltaTime;
+            transform.position = Vector3.Lerp(startPos, endPos, time / 0.5f);
+            yield return null;
+        }
+
+        gameObject.SetActive(false);
+    }
+}
