@@ -38,7 +38,7 @@ public class FinalOrbCollect : MonoBehaviour
             transform.position = Vector3.Lerp(startPos, upPos, flyTime / 0.5f);
             yield return null;
         }
-        gameObject.SetActive(false);
+        GetComponent<SpriteRenderer>().enabled = false;
 
         // Шаг 2 — пазл зажигается
         part1.color = Color.white;
@@ -60,7 +60,7 @@ public class FinalOrbCollect : MonoBehaviour
 
         BoxCollider2D col = portal.AddComponent<BoxCollider2D>();
         col.isTrigger = true;
-        PortalTrigger p = portal.AddComponent<PortalTrigger>();
+        FinalPortal p = portal.AddComponent<FinalPortal>();
         p.Setup(blackScreenCanvas, blackScreenText, finalMessage);
     }
 }
