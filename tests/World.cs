@@ -10,10 +10,7 @@ public abstract class World
 {
     protected World() => Engine.Reset();
 
-    protected static T Make<T>(bool active = true) where T : Component, new()
-    {
-        return NewObject(active).AddComponent<T>();
-    }
+    protected static T Make<T>() where T : Component, new() => new GameObject().AddComponent<T>();
 
     protected static T Trigger<T>() where T : Component, new()
     {
