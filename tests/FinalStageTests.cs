@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 18-19: the final stage, knowing yourself, and the portal back to the main menu.
+// The final stage, knowing yourself, and the portal back to the main menu.
 public class FinalStageTests : World
 {
     static FinalOrbCollect FinalOrb()

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1-8: the main menu, walking, the blinking hints and stage 1, "OccultGame".
+// The main menu, walking, the blinking hints and stage 1, "OccultGame".
 public class Stage1Tests : World
 {
     static GameObject DeathWall(float waitTime = 60)

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 9-13: stage 2, advice and faith.
+// Stage 2, advice and faith.
 public class Stage2Tests : World
 {
     static FallingOrb FalseOrb()

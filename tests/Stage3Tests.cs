@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 14-17: stage 3, "OccultGame_Stage3", learning from another's mistake.
+// Stage 3, "OccultGame_Stage3", learning from another's mistake.
 public class Stage3Tests : World
 {
     // The scene: GhostManager holds the orb (OrbCollect3 on it), the ghost trigger, the message text in
