@@ -84,7 +84,7 @@ public class GhostManager : MonoBehaviour
     {
         orbSpawned = true;
         orb.SetActive(true);
-        orb.transform.position = new Vector3(-5.64f, 3f, 0);
+        orb.transform.position = new Vector3(stopX, 3f, 0);
         orbRb.gravityScale = 1f;
         StartCoroutine(HideMessageAfter(5f));
     }
