@@ -4,7 +4,8 @@ using System.Collections;
 
 public class FallingOrb : MonoBehaviour
 {
-    public string deathMessage = "Ты считаешь, что все так легко?.. Это грустно... Тем кто не умеет критически размышлять, не достигнет магии... Вернись назад.."; public GameObject player;
+    public string deathMessage = "Ты считаешь, что все так легко?.. Это грустно... Тем кто не умеет критически размышлять, не достигнет магии... Вернись назад..";
+    public GameObject player;
     public TextMeshProUGUI deathText;
     public GameObject textCanvas;
     public float stopY = -1.76f;
