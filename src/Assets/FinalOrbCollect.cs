@@ -54,8 +54,7 @@ public class FinalOrbCollect : MonoBehaviour
         circleCanvas.SetActive(false);
 
         // Шаг 5 — портал появляется справа
-        Vector3 portalPos = new Vector3(5.4f, -0.65f, 0f);
-        portal.transform.position = portalPos;
+        portal.transform.position = new Vector3(5.4f, -0.65f, 0f);
         portal.SetActive(true);
 
         BoxCollider2D col = portal.AddComponent<BoxCollider2D>();
